@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Archivement1 : MonoBehaviour
+{
+  public AchievementPanelManager achievementPanelManager;
+  void OnTriggerEnter2D(Collider2D collision)
+  {
+    if (!GameManager.Instance.TochedByBomb && collision.gameObject.CompareTag("Player"))
+    {
+      PlayerPrefs.SetInt("archivement[1]", 1);
+      achievementPanelManager.ShowPanel();
+    }
+  }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class Deceasedlimits : MonoBehaviour
+{
+    [SerializeField]
+    Deceased deceased;
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.gameObject.CompareTag("Deceased"))
+        {
+            deceased.OutsideOfLimits = true;
+        }
+    }
+    void OnTriggerStay2D(Collider2D collision)
+    {
+        if (collision.gameObject.CompareTag("Deceased"))
+        {
+            deceased.OutsideOfLimits = false;
+        }
+    }
+}
