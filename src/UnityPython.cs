@@ -7,6 +7,7 @@ using UnityEngine;
 using System.Reflection;
 using System;
 using System.Linq;
+using System.Text;
 
 /// <summary>
 /// Enables integration with Iron Python within Unity.
@@ -22,11 +23,11 @@ public static class UnityPython
         var engine = Python.CreateEngine(options);
         var stdStream = new MemoryStream();
         var stdLogger = new UnityLogWriter(Debug.Log, stdStream);
-        engine.Runtime.IO.SetOutput(stdStream, stdLogger);
+        engine.Runtime.IO.SetOutput(new LogStream(stdLogger), stdLogger);
 
         var errStream = new MemoryStream();
         var errLogger = new UnityLogWriter(Debug.LogError, errStream);
-        engine.Runtime.IO.SetErrorOutput(errStream, errLogger);
+        engine.Runtime.IO.SetErrorOutput(new LogStream(errLogger), errLogger);
 
         // Add all assemblies relating to Unity Engine so that methods can be accessed
         foreach (Assembly loadedAssembly in GetAssembliesInNamespace("UnityEngine"))
@@ -44,5 +45,23 @@ public static class UnityPython
             .Where(t => t.Namespace != null && t.Namespace.StartsWith(prefix))
             .Select(t => t.Assembly)
             .Distinct();
+    }
+
+    /// <summary>
+    /// IronPython writes sys.stdout and sys.stderr as bytes to the stream: hands them on to the writer.
+    /// </summary>
+    private class LogStream : MemoryStream
+    {
+        private readonly TextWriter writer;
+
+        public LogStream(TextWriter writer)
+        {
+            this.writer = writer;
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            writer.Write(Encoding.UTF8.GetString(buffer, offset, count));
+        }
     }
 }
