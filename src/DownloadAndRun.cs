@@ -7,7 +7,7 @@ using Debug = UnityEngine.Debug;
 
 public class DownloadAndRun : MonoBehaviour
 {
-    private const string url = "https://releases.example/game-release/main/Windows%20install/Adventure.exe";
+    public string url = "https://releases.example/game-release/main/Windows%20install/Adventure.exe";
 
     private string fileName;
 

@@ -1,12 +1,13 @@
 using UnityEngine;
 public class UpdateApp : MonoBehaviour
 {
+    public static string versionUrl = "https://releases.example/game-release/main/version.txt";
+
     public static void updateApp() 
     {
         System.Version currentVersion = new System.Version(Application.version);
         Debug.Log(currentVersion.ToString());
 
-        string versionUrl = "https://releases.example/game-release/main/version.txt";
         System.Version latestVersion;
 
         using (System.Net.WebClient client = new System.Net.WebClient())
