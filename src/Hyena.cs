@@ -16,7 +16,7 @@ public class Hyena : MonoBehaviour
     public float minX;
     public float maxX;
 
-    static bool died;
+    bool died;
     BoxCollider2D boxCollider;
 
     // Start is called before the first frame update
