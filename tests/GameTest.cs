@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the stand-in afresh and keeps what the game logs.
+public abstract class GameTest
+{
+    protected readonly List<string> logs = new List<string>(), errors = new List<string>();
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Application.logMessageReceived += (text, stackTrace, type) => (type == LogType.Error ? errors : logs).Add(text);
+    }
+
+    // The release server, on this machine: answers every request with body.
+    protected static HttpListener Serve(byte[] body, out string url)
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+        probe.Stop();
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        Task.Run(async () =>
+        {
+            while (server.IsListening)
+            {
+                HttpListenerContext context = await server.GetContextAsync();
+                context.Response.OutputStream.Write(body);
+                context.Response.Close();
+            }
+        });
+        return server;
+    }
+}
