@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,9 @@ public abstract class GameTest
 
     protected GameTest()
     {
+        // Unlike Unity's main thread, a test's thread is one of the pool's, and the frames block it:
+        // give the pool room, so that Task.Delay's timers fire on time.
+        ThreadPool.SetMinThreads(8, 8);
         Engine.Reset();
         Application.logMessageReceived += (text, stackTrace, type) => (type == LogType.Error ? errors : logs).Add(text);
     }
