@@ -45,15 +45,11 @@ public class PersonajeController : MonoBehaviour
         enSuelo = true;
 
         Hyena hyena = collision.gameObject.GetComponent<Hyena>();
-        if (hyena != null)
-        {
-            hyena.Die();
-            rb.AddForce(Vector2.up * fuerzaSalto, ForceMode2D.Impulse);
-        }
-        else if (collision.gameObject.CompareTag("Deceased"))
-        {
-            collision.gameObject.GetComponent<Deceased>().Die();
-            rb.AddForce(Vector2.up * fuerzaSalto, ForceMode2D.Impulse);
-        }
+        if (hyena != null) hyena.Die();
+        else if (collision.gameObject.CompareTag("Deceased")) collision.gameObject.GetComponent<Deceased>().Die();
+        else return;
+
+        // Rebota sobre el enemigo
+        rb.AddForce(Vector2.up * fuerzaSalto, ForceMode2D.Impulse);
     }
 }
