@@ -25,6 +25,12 @@ public class DownloadAndRun : MonoBehaviour
             yield return null;
         }
 
+        if (request.result != UnityWebRequest.Result.Success)
+        {
+            Debug.LogError("Download failed: " + request.error);
+            yield break;
+        }
+
         Debug.Log("Download complete!");
         Application.Quit();
 

@@ -70,6 +70,10 @@ namespace UnityEngine.Networking
         readonly AsyncOperation operation = new AsyncOperation();
         public DownloadHandlerFile downloadHandler;
 
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
+        public Result result { get; private set; }
+        public string error { get; private set; }
+
         UnityWebRequest(string url) => this.url = url;
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
@@ -86,6 +90,12 @@ namespace UnityEngine.Networking
                 {
                     File.WriteAllBytes(downloadHandler.path, await new HttpClient().GetByteArrayAsync(url));
                     operation.progress = 1;
+                    result = Result.Success;
+                }
+                catch (HttpRequestException e)
+                {
+                    result = e.StatusCode == null ? Result.ConnectionError : Result.ProtocolError;
+                    error = e.Message;
                 }
                 finally
                 {

@@ -22,8 +22,8 @@ public abstract class GameTest
         Application.logMessageReceived += (text, stackTrace, type) => (type == LogType.Error ? errors : logs).Add(text);
     }
 
-    // The release server, on this machine: answers every request with body.
-    protected static HttpListener Serve(byte[] body, out string url)
+    // The release server, on this machine: answers every request with status and body.
+    protected static HttpListener Serve(byte[] body, out string url, int status = 200)
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -37,6 +37,7 @@ public abstract class GameTest
             while (server.IsListening)
             {
                 HttpListenerContext context = await server.GetContextAsync();
+                context.Response.StatusCode = status;
                 context.Response.OutputStream.Write(body);
                 context.Response.Close();
             }

@@ -28,6 +28,13 @@ public class UpdateTests : GameTest
         int quits = 0;
         Application.quitting += () => quits++;
         Application.version = "1.2.0";
+        using (Serve("Not found"u8.ToArray(), out string missing, 404))
+        {
+            new GameObject("Failed updater").AddComponent<DownloadAndRun>().url = missing + "Adventure.exe";
+            for (int frame = 0; frame < 250 && errors.Count == 0; frame++) Engine.Frame();
+        }
+        Assert.StartsWith("Download failed", Assert.Single(errors));
+        Assert.Equal(0, quits);
         new GameObject("Updater").AddComponent<DownloadAndRun>().url = url + "Windows%20install/Adventure.exe";
         for (int frame = 0; frame < 250 && quits == 0; frame++) Engine.Frame();
 
