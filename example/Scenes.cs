@@ -47,7 +47,7 @@ public static class Scenes
     {
         Menu menu = new Menu();
         menu.username = Add<setUsername>("Username");
-        menu.username.textInput = Add<TextMeshProUGUI>("Name panel", "Input");
+        menu.username.textInput = Add<TMP_InputField>("Name panel", "Input");
         menu.username.Panel = menu.username.textInput.gameObject;
 
         GameObject music = new GameObject("Music");

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class setUsername : MonoBehaviour
 {
-    public TextMeshProUGUI textInput;
+    public TMP_InputField textInput;
     public GameObject Panel; 
 
     public void EndEditing()

@@ -53,6 +53,11 @@ namespace TMPro
     {
         public string text = "";
     }
+
+    public class TMP_InputField : Component
+    {
+        public string text = "";
+    }
 }
 
 namespace UnityEngine.Networking
