@@ -123,12 +123,12 @@ public static class Scenes
         level.vulture.maxX = 30;
         level.vulture.misilePrefab = misile;
 
-        level.healthBar = Add<BossHealthBar>("Boss health bar");
-        level.healthBar.gameObject.AddComponent<Slider>();
-        level.healthBar.fillImage = Add<Image>("Fill");
+        // The boss starts before its health bar: Unity's Start order is not the scene's.
         level.final = new GameObject("Final");
         level.boss = Body<Deceased>("Deceased", 40, "Deceased");
         level.boss.ball = Prefab<deceasedBall>("Deceased ball");
+        level.healthBar = Add<Slider>("Boss health bar").gameObject.AddComponent<BossHealthBar>();
+        level.healthBar.fillImage = Add<Image>("Fill");
         Set(level.boss, "healthBar", level.healthBar);
         Set(level.boss, "velocity", 3f);
         Set(level.boss, "final", level.final);

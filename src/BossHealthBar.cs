@@ -10,7 +10,7 @@ public class BossHealthBar : MonoBehaviour
   public int divider2 = 30;
   Slider slider;
   public Image fillImage;
-  void Start()
+  void Awake()
   {
     slider = GetComponent<Slider>();
   }
