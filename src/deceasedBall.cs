@@ -13,13 +13,13 @@ public class deceasedBall : MonoBehaviour
     {
         target = GameObject.FindGameObjectWithTag("Player").transform;
         speed = UnityEngine.Random.Range(3f, 4.5f);
-        step = speed * Time.deltaTime;
         UpdateFinalTarget();
     }
 
     // Update is called once per frame
     void Update()
     {
+        step = speed * Time.deltaTime;
         transform.position = Vector3.MoveTowards(transform.position, finalTarget, step);
     }
 

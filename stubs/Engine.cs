@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
         static MainThreadContext context = new MainThreadContext();
+        static readonly Stopwatch frameClock = Stopwatch.StartNew();
 
         // A fresh start: no objects, keys, preferences, listeners or pending continuations.
         public static void Reset()
@@ -34,12 +35,15 @@ namespace UnityEngine
             Application.logMessageReceived = null;
             context = new MainThreadContext();
             SynchronizationContext.SetSynchronizationContext(context);
+            frameClock.Restart();
         }
 
         // One frame: Start of new behaviours, Update, coroutine steps, then the continuations posted by awaits.
         public static void Frame()
         {
             SynchronizationContext.SetSynchronizationContext(context);
+            Time.deltaTime = (float)frameClock.Elapsed.TotalSeconds;
+            frameClock.Restart();
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started).ToList())
             {
                 behaviour.started = true;

@@ -187,7 +187,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime => Engine.frameSeconds;
+        // The seconds since the last frame began.
+        public static float deltaTime { get; internal set; } = Engine.frameSeconds;
     }
 
     public enum LogType { Error, Warning, Log }

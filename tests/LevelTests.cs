@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -211,6 +212,10 @@ public class LevelTests : GameTest
         Engine.Frame();
         GameObject ball = GameObject.FindGameObjectWithTag("Deceased ball");
         Assert.True(ball.transform.position.x < 40);
+        float x = ball.transform.position.x;
+        Thread.Sleep(300);
+        Engine.Frame();
+        Assert.True(x - ball.transform.position.x > 0.9f);
         Engine.Collide(ball, level.ground, Vector2.up);
         Assert.True(ball == null);
         level.boss.InstatiateBallWithoutDelay();
