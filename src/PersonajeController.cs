@@ -7,6 +7,7 @@ public class PersonajeController : MonoBehaviour
     public Vector2 fuerzaExplosion = new Vector2(6f, 8f);
     Rigidbody2D rb;
     bool enSuelo;
+    GameObject suelo;
 
     void Start()
     {
@@ -43,13 +44,21 @@ public class PersonajeController : MonoBehaviour
         // Normal hacia arriba: el personaje está encima de lo que toca
         if (collision.GetContact(0).normal.y != 1) return;
         enSuelo = true;
+        suelo = collision.gameObject;
 
         Hyena hyena = collision.gameObject.GetComponent<Hyena>();
         if (hyena != null) hyena.Die();
         else if (collision.gameObject.CompareTag("Deceased")) collision.gameObject.GetComponent<Deceased>().Die();
         else return;
 
-        // Rebota sobre el enemigo
+        // Rebota sobre el enemigo: ya no está en el suelo
+        enSuelo = false;
         rb.AddForce(Vector2.up * fuerzaSalto, ForceMode2D.Impulse);
+    }
+
+    // Sale de lo que pisaba: cae o se aleja del borde
+    void OnCollisionExit2D(Collision2D collision)
+    {
+        if (collision.gameObject == suelo) enSuelo = false;
     }
 }

@@ -101,6 +101,13 @@ namespace UnityEngine
             b.SendMessage("OnCollisionEnter2D", new Collision2D(a, normal * -1));
         }
 
+        // The end of a contact, delivered to both objects.
+        public static void Separate(GameObject a, GameObject b)
+        {
+            a.SendMessage("OnCollisionExit2D", new Collision2D(b, default));
+            b.SendMessage("OnCollisionExit2D", new Collision2D(a, default));
+        }
+
         // message: OnTriggerEnter2D, OnTriggerStay2D or OnTriggerExit2D, delivered to both objects.
         public static void Trigger(string message, GameObject a, GameObject b)
         {

@@ -91,6 +91,15 @@ public class LevelTests : GameTest
         Engine.Collide(player, level.ground, Vector2.up);
         Engine.Tap(KeyCode.Space);
         Assert.True(body.velocity.y > 0);
+        body.velocity = new Vector2(0, 0);
+        Engine.Collide(player, level.ground, Vector2.up);
+        Engine.Separate(player, level.ground);
+        Engine.Tap(KeyCode.Space);
+        Assert.Equal(0, body.velocity.y);
+        Engine.Collide(player, level.hyena.gameObject, Vector2.up);
+        float bounce = body.velocity.y;
+        Engine.Tap(KeyCode.Space);
+        Assert.Equal(bounce, body.velocity.y);
 
         body.velocity = new Vector2(0, 0);
         Engine.Collide(GameObject.FindGameObjectWithTag("Misile"), player, Vector2.up);
