@@ -6,6 +6,7 @@ public class Snake : MonoBehaviour
     Animator animator;
     BoxCollider2D boxCollider2D;
     Rigidbody2D rigidbody2D;
+    bool died;
     void Start()
     {
         animator = GetComponent<Animator>();
@@ -16,6 +17,7 @@ public class Snake : MonoBehaviour
     async void OnCollisionEnter2D(Collision2D collision)
     {
         if(collision.GetContact(0).normal.y == -1){
+            died = true;
             animator.SetInteger("Animation", 2);
             rigidbody2D.isKinematic = true;
             boxCollider2D.enabled = false;
@@ -27,7 +29,7 @@ public class Snake : MonoBehaviour
             GameManager.Instance.PerderVida();
             animator.SetInteger("Animation", 1);
             await Task.Delay(350); // Attacking time
-            animator.SetInteger("Animation", 0);
+            if (!died) animator.SetInteger("Animation", 0);
         }
     }
 }

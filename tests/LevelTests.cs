@@ -121,14 +121,15 @@ public class LevelTests : GameTest
         Engine.Collide(player, level.snake.gameObject, new Vector2(-1, 0));
         Assert.Equal(2, level.gameManager.vidas);
         Assert.Equal(1, animator.GetInteger("Animation"));
-        Engine.Run(0.4f);
 
+        // Landed on it while its attack still runs: the attack's end keeps the death animation
         Engine.Collide(player, level.snake.gameObject, Vector2.up);
         Assert.Equal(2, level.gameManager.vidas);
-        Assert.Equal(2, animator.GetInteger("Animation"));
         Assert.True(level.snake.GetComponent<Rigidbody2D>().isKinematic);
         Assert.False(level.snake.GetComponent<BoxCollider2D>().enabled);
-        Engine.Run(1.8f);
+        Engine.Run(0.4f);
+        Assert.Equal(2, animator.GetInteger("Animation"));
+        Engine.Run(1.4f);
         Assert.False(level.snake == null);
         Engine.Run(0.4f);
         Assert.True(level.snake == null);
