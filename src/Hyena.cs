@@ -88,7 +88,7 @@ public class Hyena : MonoBehaviour
             _animator.SetInteger("animation", 0);
             _animator.SetInteger("animation", 1);
             await System.Threading.Tasks.Task.Delay(500);
-            _animator.SetInteger("animation", 0);
+            if (!died) _animator.SetInteger("animation", 0);
             await System.Threading.Tasks.Task.Delay(2000);
             attacking = false;
         }

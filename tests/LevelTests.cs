@@ -158,8 +158,9 @@ public class LevelTests : GameTest
         Assert.Equal(2, level.gameManager.vidas);
         Engine.Collide(player, hyena.gameObject, Vector2.up);
         Assert.Equal(2, level.gameManager.vidas);
+        Engine.Run(0.6f);
         Assert.Equal(4, animator.GetInteger("animation"));
-        Engine.Run(1.1f);
+        Engine.Run(0.5f);
         Assert.True(hyena == null);
 
         SceneManager.LoadScene(1);
