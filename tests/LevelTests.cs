@@ -248,6 +248,8 @@ public class LevelTests : GameTest
     {
         Animator panel = level.achievementPanel.animator;
         Engine.Frame();
+        Engine.Trigger("OnTriggerEnter2D", player, level.archivement1.gameObject);
+        Assert.Equal(1, PlayerPrefs.GetInt("archivement[1]"));
         Engine.Trigger("OnTriggerEnter2D", player, level.archivement2.gameObject);
         Assert.Equal(1, PlayerPrefs.GetInt("archivement[2]"));
         Assert.True(panel.GetBool("show"));
@@ -256,10 +258,9 @@ public class LevelTests : GameTest
         Engine.Run(0.4f);
         Assert.False(panel.GetBool("show"));
         Engine.Trigger("OnTriggerEnter2D", player, level.archivement2.gameObject);
+        Engine.Trigger("OnTriggerEnter2D", player, level.archivement1.gameObject);
         Assert.False(panel.GetBool("show"));
 
-        Engine.Trigger("OnTriggerEnter2D", player, level.archivement1.gameObject);
-        Assert.Equal(1, PlayerPrefs.GetInt("archivement[1]"));
         PlayerPrefs.DeleteAll();
         Engine.Collide(GameObject.FindGameObjectWithTag("Misile"), player, Vector2.up);
         Engine.Trigger("OnTriggerEnter2D", player, level.archivement1.gameObject);
