@@ -20,7 +20,7 @@ public class Misile : MonoBehaviour
     public async void Explote()
     {
         rb.freezeRotation = true;
-        gameObject.transform.rotation = new Quaternion(0, 0, 0, 0).normalized;
+        gameObject.transform.rotation = Quaternion.identity;
         animator.SetBool("explote", true);
         await Task.Delay(500);
         Destroy(gameObject); 

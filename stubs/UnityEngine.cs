@@ -155,15 +155,6 @@ namespace UnityEngine
     public record struct Quaternion(float x, float y, float z, float w)
     {
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-
-        public Quaternion normalized
-        {
-            get
-            {
-                float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
-                return n == 0 ? identity : new Quaternion(x / n, y / n, z / n, w / n);
-            }
-        }
     }
 
     public record struct Color(float r, float g, float b, float a = 1)
