@@ -59,12 +59,12 @@ public class Vulture : MonoBehaviour
         if (EstaVolteado())
         {
             misile.GetComponent<Rigidbody2D>().angularVelocity = -45;
-            misile.gameObject.transform.localScale = new Vector2(Mathf.Abs(misile.gameObject.transform.localScale.x), misile.gameObject.transform.localScale.y);
+            misile.transform.localScale = new Vector2(Mathf.Abs(misile.transform.localScale.x), misile.transform.localScale.y);
         }
         else
         {
             misile.GetComponent<Rigidbody2D>().angularVelocity = 45;
-            misile.gameObject.transform.localScale = new Vector2(Mathf.Abs(misile.gameObject.transform.localScale.x) * -1f, misile.gameObject.transform.localScale.y);
+            misile.transform.localScale = new Vector2(Mathf.Abs(misile.transform.localScale.x) * -1f, misile.transform.localScale.y);
         }
         misile.GetComponent<Rigidbody2D>().velocity = rb.velocity;
         await Task.Delay(new System.Random().Next(minIntervalBomb, maxIntervalBomb));

@@ -51,8 +51,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
-
         // Awake runs at once on an active object, and on activation for one built inactive.
         public T AddComponent<T>() where T : Component, new()
         {
