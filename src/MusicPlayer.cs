@@ -27,7 +27,7 @@ public class MusicPlayer : MonoBehaviour
 
         musicController.clip = musicPlayers[randomMusicClipIndex];
 
-        uiImage.texture = musicImages[randomMusicClipIndex] as Texture;
+        uiImage.texture = musicImages[randomMusicClipIndex];
         title.text = musicNames[randomMusicClipIndex];
         artist.text = musicArtists[randomMusicClipIndex];
 
